@@ -1,0 +1,1 @@
+// Placeholder: the program's cloud shader, written as the simulator's ShadersHLSL\Cloud.fx on each install.
