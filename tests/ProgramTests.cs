@@ -11,15 +11,15 @@ using Xunit;
 
 namespace norlerix.tests {
     /// <summary>
-    /// One test a job, run under Mono with MONO_IOMAP=all, in one class so that they share the
-    /// program folder and globalsettings one at a time.
+    /// Tests of the program's functions, run under Mono with MONO_IOMAP=all, in one class so
+    /// that they share the program folder and globalsettings one at a time.
     /// </summary>
-    public class JobTests : IDisposable {
+    public class ProgramTests : IDisposable {
         readonly string app = new folder().getFolder();
         readonly string sim = Path.Combine(Path.GetTempPath(), "norlerix-sim-" + Guid.NewGuid().ToString("N"));
         readonly string errorLog;
 
-        public JobTests() {
+        public ProgramTests() {
             errorLog = Path.Combine(app, "errorlog.txt");
             File.Delete(errorLog);
             Directory.CreateDirectory(Path.Combine(sim, "Texture"));
@@ -75,13 +75,13 @@ namespace norlerix.tests {
             string cache = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Microsoft", "FSX", "Shaders");
             Directory.CreateDirectory(cache);
             File.WriteAllText(Path.Combine(cache, "old.bin"), "old");
-            var job = new install();
+            var installer = new install();
             int hits = 0;
-            job.GoHit += (s, e) => hits++;
+            installer.GoHit += (s, e) => hits++;
 
-            job.installIndividualFiles("cumulus", "7");
+            installer.installIndividualFiles("cumulus", "7");
 
-            Assert.Equal(job.installIndividualFileCount("cumulus", "7"), hits);
+            Assert.Equal(installer.installIndividualFileCount("cumulus", "7"), hits);
             Assert.Equal(rows.Count, hits);
             foreach (DataRowView row in rows) {
                 Assert.Equal(source, File.ReadAllText(Path.Combine(sim, (string)row["folder"], (string)row["filename"])));
@@ -95,11 +95,11 @@ namespace norlerix.tests {
         [Fact]
         public void InstallStopsAtAMissingSourceFileAndLogsTheError() {
             globalsettings.EnableLog = false;
-            var job = new install();
+            var installer = new install();
             int hits = 0;
-            job.GoHit += (s, e) => hits++;
+            installer.GoHit += (s, e) => hits++;
 
-            job.installIndividualFiles("cumulus", "404");
+            installer.installIndividualFiles("cumulus", "404");
 
             Assert.Equal(0, hits);
             Assert.False(File.Exists(Path.Combine(sim, "ShadersHLSL", "Cloud.fx")));
