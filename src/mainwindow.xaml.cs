@@ -413,9 +413,6 @@ namespace norlerix {
                             myAlert.GoOK += new System.EventHandler(myAlert_GoOKCheckUpdates);
                             myAlert.ShowProgressBar = false;
                             myAlert.ShowWarning = true;
-                            if (globalsettings.ReqBetaCode) {
-                                myAlert.ShowBetaCode = true;
-                            }
                             myAlert.ShowBetaCode = globalsettings.ReqBetaCode;
                         }
                     }
