@@ -129,7 +129,12 @@ namespace norlerix {
         /// </summary>
         private void wrkInstall_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e) {
             myAlert.Visibility = Visibility.Hidden;
-            initFlyNow();
+            // An install that failed has already written its error to errorlog.txt.
+            if (e.Error != null) {
+                initErrorMessages("Your textures could not be installed.  Please see errorlog.txt for details.");
+            } else {
+                initFlyNow();
+            }
         }
         /// <summary>
         /// Install the selected textures in the background.

@@ -93,17 +93,18 @@ namespace norlerix.tests {
         }
 
         [Fact]
-        public void InstallStopsAtAMissingSourceFileAndLogsTheError() {
-            globalsettings.EnableLog = false;
+        public void InstallStopsAtAMissingSourceFileLogsTheErrorAndThrows() {
+            globalsettings.EnableLog = true;
             var installer = new install();
             int hits = 0;
             installer.GoHit += (s, e) => hits++;
 
-            installer.installIndividualFiles("cumulus", "404");
+            Assert.ThrowsAny<IOException>(() => installer.installIndividualFiles("cumulus", "404"));
 
             Assert.Equal(0, hits);
             Assert.False(File.Exists(Path.Combine(sim, "ShadersHLSL", "Cloud.fx")));
             Assert.Contains("install.installIndividualFiles()", File.ReadAllText(errorLog));
+            Assert.Contains("LOG DATE: ", File.ReadAllText(Path.Combine(app, "installlog.txt")));
         }
 
         [Fact]

@@ -138,6 +138,13 @@ namespace norlerix.functions
             {
                 myErr = new errorhandling();
                 myErr.errorHandling("install.installIndividualFiles() - " + ex.ToString());
+                // Closing the log flushes what was written before the failure and frees the file.
+                if (myWrite != null)
+                {
+                    myWrite.Close();
+                }
+                // Rethrown after logging, so the caller can tell the user the install failed.
+                throw;
             }
             
         }
