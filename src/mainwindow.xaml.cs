@@ -19,6 +19,7 @@ namespace norlerix {
         /// differs from the running one.
         /// </summary>
         bool bValid = false;                                                    //valid check or need for updates
+        bool bCheckFailed = false;                                              //the update check raised an error
         string strUpdateUrl;                                                    //handles the url for updates
         string strUpdateVersion;                                                //holds the update version
         DataView myDV;                                                          //defines the dataview
@@ -77,7 +78,7 @@ namespace norlerix {
         /// After showing the alert window, close the window.
         /// </summary>
         private void myAlert_GoCancel(object sender, EventArgs e) {
-            myAlert.Visibility = Visibility.Hidden;
+            ((controls.alert)sender).Visibility = Visibility.Hidden;
         }
         /// <summary>
         /// Close the application when the user clicks the close button.
@@ -148,11 +149,11 @@ namespace norlerix {
         /// </summary>
         private void cmdUpdates_MouseDown(object sender, MouseButtonEventArgs e) {
             // getAppCheckUpdate shows its own alert when an update exists. When it returns false,
-            // which includes any service error, the user is told the version is up to date.
+            // the user is told the version is up to date, or that the check failed.
             if (!getAppCheckUpdate()) {
                 initAlert();
                 myAlert.Header = "Checking for Updates";
-                myAlert.Message = "Your version of TELRETIA Soft Clouds is up to date.  Click OK to continue.";
+                myAlert.Message = bCheckFailed ? "We could not check for updates.  Please try again later.  Click OK to continue." : "Your version of TELRETIA Soft Clouds is up to date.  Click OK to continue.";
                 myAlert.ShowCancelButton = false;
                 myAlert.ShowWarning = true;
                 myAlert.ShowOKButton = true;
@@ -176,11 +177,11 @@ namespace norlerix {
         /// </summary>
         private void myAlert_GoOKCheckUpdates(System.Object sender, EventArgs e) {
             //process the user clicking "OK" button on the updated software box.
-            myAlert.Visibility = Visibility.Hidden;
+            ((controls.alert)sender).Visibility = Visibility.Hidden;
             // When a beta code is required, the value typed into the alert must match the code
             // returned by the update service exactly.
             if (globalsettings.ReqBetaCode) {
-                if (myAlert.BetaCode == globalsettings.BetaCode) {
+                if (((controls.alert)sender).BetaCode == globalsettings.BetaCode) {
                     // The application closes after opening the download page, so that the update
                     // can replace the running files.
                     startUpdateUrl();
@@ -394,6 +395,7 @@ namespace norlerix {
         private bool getAppCheckUpdate() {
             try {
                 bValid = false;
+                bCheckFailed = false;
                 using (norlerix.com.rexwebservices.www.rexdirect oTELRETIADirect = new com.rexwebservices.www.rexdirect()) {
                     // The first argument must match the version string compared below, or every
                     // row will look like an update.
@@ -424,6 +426,7 @@ namespace norlerix {
                 }
             } catch {
                 bValid = false;
+                bCheckFailed = true;
             }
             return bValid;
         }
