@@ -14,12 +14,12 @@ namespace norlerix.functions {
         Process myProc;                                                         //setup exe file process
         StreamWriter myWrite;                                                   //setup write to batch file
         functions.folder myFolder;                                              //declare folder functions
+        errorhandling myErr;                                                    //declare error handling
         /// <summary>
         /// Create batch files for setup.
         /// </summary>
         public void createWeatherTheme() {
-            // Any exception is swallowed, so a failed write leaves an old current.bat or none, and
-            // the caller is not told.
+            // A failed write leaves an old current.bat or none, and is written to errorlog.txt.
             try {
                 //set region code to us (stops the GLCBloom from crashing
                 System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
@@ -36,7 +36,10 @@ namespace norlerix.functions {
                 myWrite.WriteLine("");
                 myWrite.Close();
                 myWrite.Dispose();
-            } catch (Exception) { }
+            } catch (Exception ex) {
+                myErr = new errorhandling();
+                myErr.errorHandling("runexe.createWeatherTheme() - " + ex.ToString());
+            }
         }
         /// <summary>
         /// Run telretia soft clouds setup.
@@ -55,7 +58,10 @@ namespace norlerix.functions {
                 myProc.Start();
                 myProc.WaitForExit();
                 myProc.Dispose();
-            } catch (Exception) { }
+            } catch (Exception ex) {
+                myErr = new errorhandling();
+                myErr.errorHandling("runexe.runWeatherTheme() - " + ex.ToString());
+            }
         }
         /// <summary>
         /// Get and return the folder.
